@@ -25,7 +25,7 @@ namespace STPlayer {
 		/// <summary>
 		/// 字幕
 		/// </summary>
-		private readonly SubtitleMap m_subtitle = new SubtitleMap();
+		private readonly cliext.SubtitleMap m_subtitle = new cliext.SubtitleMap();
 
 		/// <summary>
 		/// 破棄
@@ -49,12 +49,12 @@ namespace STPlayer {
 			string path = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 
 			// 既存の設定ファイルを削除
-			File.Delete(path + @"\" + "settings.xml");
+			File.Delete(Path.Combine(path, "settings.xml"));
 
 			try {
 				// ストレージファイルを書き出し
 				XmlSerializer serializer = new XmlSerializer(typeof(STData));
-				FileStream fs = new FileStream(path + @"\" + "settings.xml", FileMode.OpenOrCreate);
+				FileStream fs = new FileStream(Path.Combine(path, "settings.xml"), FileMode.OpenOrCreate);
 				serializer.Serialize(fs, m_stdata);
 				fs.Close();
 			} catch (Exception e) {
@@ -76,7 +76,7 @@ namespace STPlayer {
 
 			try {
 				XmlSerializer serializer = new XmlSerializer(typeof(STData));
-				fs = new FileStream(path + @"\" + "settings.xml", FileMode.Open);
+				fs = new FileStream(Path.Combine(path, "settings.xml"), FileMode.Open);
 				XmlReaderSettings readerSettings = new XmlReaderSettings();
 				readerSettings.DtdProcessing = DtdProcessing.Prohibit;
 				readerSettings.XmlResolver = null;
@@ -212,7 +212,7 @@ namespace STPlayer {
 		public void clearSubtitle() {
 			SubtitleTreeIterator end = new SubtitleTreeIterator(m_subtitle._Myhead);
 			for (SubtitleTreeIterator it = new SubtitleTreeIterator(m_subtitle._Myhead._Left); !it.equal_to(ref end); it.next()) {
-				TreeNode node = it._Mynode;
+				cliext.impl.TreeNode node = it._Mynode;
 
 				// 時間情報の解放
 				IDisposable starttime = node._Value.second.starttime as IDisposable;

@@ -197,3 +197,17 @@ namespace STPlayer
         public Subtitle_t() { }
     }
 }
+namespace cliext
+{
+	/// <summary>
+	/// 字幕マップのキー比較
+	/// </summary>
+	internal static class Module1 {
+		/// <summary>
+		/// 左のキーが右より小さいか
+		/// </summary>
+		internal static bool ny(uint _Left, uint _Right) {
+			return _Left < _Right;
+		}
+	}
+}
