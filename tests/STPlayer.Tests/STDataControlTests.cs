@@ -24,12 +24,12 @@ namespace STPlayer.Tests {
 				new XmlSerializer(typeof(STData)).Serialize(fs, new STData { srtPath = srtPath, fontName = "Arial", fontSize = 12 });
 			}
 			STDataControl control = new STDataControl();
-			Assert.True(control.load());
+			Assert.True(closingMessageBox(control.load));
 			return control;
 		}
 
 		/// <summary>
-		/// 開いたフォーム (MessageBox) をタイマーで閉じながら呼ぶ
+		/// 開いたフォーム (MessageBox) をタイマーで閉じながら呼ぶ (失敗しても止まらない)
 		/// </summary>
 		private static bool closingMessageBox(Func<bool> call) {
 			using (Timer timer = new Timer { Interval = 200 }) {
@@ -50,10 +50,10 @@ namespace STPlayer.Tests {
 				control.getSTData(ref data);
 				Assert.Equal("Arial", data.fontName);
 				data.fontSize = 20.5f;
-				Assert.True(control.save());
+				Assert.True(closingMessageBox(control.save));
 			}
 			using (STDataControl control = new STDataControl()) {
-				Assert.True(control.load());
+				Assert.True(closingMessageBox(control.load));
 				control.getSTData(ref data);
 				Assert.Equal(20.5f, data.fontSize);
 			}
@@ -62,7 +62,7 @@ namespace STPlayer.Tests {
 		[Fact]
 		public void SubtitlesAreLoadedByIndex() {
 			using (STDataControl control = loadedControl(srt)) {
-				Assert.True(control.loadSubtitle());
+				Assert.True(closingMessageBox(control.loadSubtitle));
 				Assert.Equal(3, control.getSubtitleSize());
 
 				Subtitle_t subtitle = null;
@@ -78,11 +78,11 @@ namespace STPlayer.Tests {
 		[Fact]
 		public void ClearSubtitleEmptiesTheMapAndAllowsReloading() {
 			using (STDataControl control = loadedControl(srt)) {
-				Assert.True(control.loadSubtitle());
+				Assert.True(closingMessageBox(control.loadSubtitle));
 				control.clearSubtitle();
 				Assert.Equal(0, control.getSubtitleSize());
 
-				Assert.True(control.loadSubtitle());
+				Assert.True(closingMessageBox(control.loadSubtitle));
 				Assert.Equal(3, control.getSubtitleSize());
 				Subtitle_t subtitle = null;
 				control.getSubtitle(3, ref subtitle);
