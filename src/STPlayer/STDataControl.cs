@@ -72,7 +72,7 @@ namespace STPlayer {
 		public bool load() {
 			string path = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 
-			FileStream fs;
+			FileStream fs = null;
 
 			try {
 				XmlSerializer serializer = new XmlSerializer(typeof(STData));
@@ -85,6 +85,10 @@ namespace STPlayer {
 			} catch (Exception e) {
 				MessageBox.Show("設定データをロードに失敗しました。");
 				return false;
+			} finally {
+				if (fs != null) {
+					fs.Close();
+				}
 			}
 
 			return true;
@@ -106,9 +110,11 @@ namespace STPlayer {
 			// クリア
 			clearSubtitle();
 
+			StreamReader sr = null;
+
 			try {
 				// ファイル情報
-				StreamReader sr = File.OpenText(m_stdata.srtPath);
+				sr = File.OpenText(m_stdata.srtPath);
 
 				// 数
 				m_stIndex = 0;
@@ -184,6 +190,10 @@ namespace STPlayer {
 			} catch(Exception e) {
 				MessageBox.Show("字幕ファイルの読み込みに失敗しました。");
 				return false;
+			} finally {
+				if (sr != null) {
+					sr.Close();
+				}
 			}
 
 			return true;
@@ -215,12 +225,12 @@ namespace STPlayer {
 				cliext.impl.TreeNode node = it._Mynode;
 
 				// 時間情報の解放
-				IDisposable starttime = node._Value.second.starttime as IDisposable;
+				IDisposable starttime = node._Value.second?.starttime as IDisposable;
 				if (starttime != null) {
 					starttime.Dispose();
 				}
 
-				IDisposable endtime = node._Value.second.endtime as IDisposable;
+				IDisposable endtime = node._Value.second?.endtime as IDisposable;
 				if (endtime != null) {
 					endtime.Dispose();
 				}

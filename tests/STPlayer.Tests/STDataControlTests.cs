@@ -72,6 +72,11 @@ namespace STPlayer.Tests {
 				Assert.Equal(TimeSpan.FromMilliseconds(2750), ((DateTime)subtitle.endtime).TimeOfDay);
 				control.getSubtitle(2, ref subtitle);
 				Assert.Equal("Second", subtitle.subtitle);
+
+				// 読み込み後は字幕ファイルを閉じている
+				STData data = null;
+				control.getSTData(ref data);
+				File.WriteAllText(data.srtPath, srt);
 			}
 		}
 
@@ -79,12 +84,14 @@ namespace STPlayer.Tests {
 		public void ClearSubtitleEmptiesTheMapAndAllowsReloading() {
 			using (STDataControl control = loadedControl(srt)) {
 				Assert.True(closingMessageBox(control.loadSubtitle));
+				Subtitle_t subtitle = null;
+				control.getSubtitle(4, ref subtitle);
+				Assert.Null(subtitle);
 				control.clearSubtitle();
 				Assert.Equal(0, control.getSubtitleSize());
 
 				Assert.True(closingMessageBox(control.loadSubtitle));
 				Assert.Equal(3, control.getSubtitleSize());
-				Subtitle_t subtitle = null;
 				control.getSubtitle(3, ref subtitle);
 				Assert.Equal("Third", subtitle.subtitle);
 			}
@@ -94,7 +101,15 @@ namespace STPlayer.Tests {
 		public void ErrorsReturnFalse() {
 			using (STDataControl control = loadedControl("x\r\n00:00:01,000 --> 00:00:02,000\r\nText\r\n")) {
 				Assert.False(closingMessageBox(control.loadSubtitle));
+				STData data = null;
+				control.getSTData(ref data);
+				File.WriteAllText(data.srtPath, srt);
 			}
+			File.WriteAllText(settingsPath, "<STData>");
+			using (STDataControl control = new STDataControl()) {
+				Assert.False(closingMessageBox(control.load));
+			}
+			new FileStream(settingsPath, FileMode.Truncate).Close();
 			File.Delete(settingsPath);
 			using (STDataControl control = new STDataControl()) {
 				Assert.False(closingMessageBox(control.load));
