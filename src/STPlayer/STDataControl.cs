@@ -25,7 +25,7 @@ namespace STPlayer {
 		/// <summary>
 		/// 字幕
 		/// </summary>
-		private readonly cliext.SubtitleMap m_subtitle = new cliext.SubtitleMap();
+		private readonly SubtitleMap m_subtitle = new SubtitleMap();
 
 		/// <summary>
 		/// 破棄

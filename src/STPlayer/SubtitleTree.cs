@@ -96,7 +96,7 @@ namespace cliext.impl {
 	/// <summary>
 	/// 字幕マップの木 (先頭ノードの _Parent が根、_Left が最初、_Right が最後のノード)
 	/// </summary>
-	internal class SubtitleTreeBase : SubtitleMap, IDisposable, IEnumerable {
+	internal class SubtitleTreeBase : SubtitleMapTraits, IDisposable, IEnumerable {
 		internal TreeNode _Myhead;
 		internal int _Mysize;
 

@@ -23,16 +23,16 @@ namespace cliext
 }
 namespace cliext.impl
 {
-    class SubtitleMap
+    class SubtitleMapTraits
     {
         
         internal bool _Multi;
-        public SubtitleMap(BinaryDelegate<uint, uint, bool> _Pred)
+        public SubtitleMapTraits(BinaryDelegate<uint, uint, bool> _Pred)
         {
 		comp = _Pred;
 		_Multi = false;	// not multi-key by default
 	    }
-        public SubtitleMap()
+        public SubtitleMapTraits()
         {
             comp = new BinaryDelegate<uint, uint, bool>(Module1.ny);
             _Multi = false;
