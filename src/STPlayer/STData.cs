@@ -202,11 +202,11 @@ namespace cliext
 	/// <summary>
 	/// 字幕マップのキー比較
 	/// </summary>
-	internal static class Module1 {
+	internal static class SubtitleKeyCompare {
 		/// <summary>
 		/// 左のキーが右より小さいか
 		/// </summary>
-		internal static bool ny(uint _Left, uint _Right) {
+		internal static bool less(uint _Left, uint _Right) {
 			return _Left < _Right;
 		}
 	}

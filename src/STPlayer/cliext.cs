@@ -34,7 +34,7 @@ namespace cliext.impl
 	    }
         public SubtitleMapTraits()
         {
-            comp = new BinaryDelegate<uint, uint, bool>(Module1.ny);
+            comp = new BinaryDelegate<uint, uint, bool>(SubtitleKeyCompare.less);
             _Multi = false;
         }
         public BinaryDelegate<uint, uint, bool> key_comp()
