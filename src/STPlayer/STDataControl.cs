@@ -57,7 +57,7 @@ namespace STPlayer {
 				FileStream fs = new FileStream(Path.Combine(path, "settings.xml"), FileMode.OpenOrCreate);
 				serializer.Serialize(fs, m_stdata);
 				fs.Close();
-			} catch (Exception e) {
+			} catch (Exception) {
 				MessageBox.Show("設定データの保存に失敗しました。");
 				return false;
 			}
@@ -81,8 +81,7 @@ namespace STPlayer {
 				readerSettings.DtdProcessing = DtdProcessing.Prohibit;
 				readerSettings.XmlResolver = null;
 				m_stdata = serializer.Deserialize(XmlReader.Create(fs, readerSettings)) as STData;
-				fs.Close();
-			} catch (Exception e) {
+			} catch (Exception) {
 				MessageBox.Show("設定データをロードに失敗しました。");
 				return false;
 			} finally {
@@ -187,7 +186,7 @@ namespace STPlayer {
 						m_stIndex++;
 					}
 				}
-			} catch(Exception e) {
+			} catch(Exception) {
 				MessageBox.Show("字幕ファイルの読み込みに失敗しました。");
 				return false;
 			} finally {
@@ -236,8 +235,7 @@ namespace STPlayer {
 				}
 
 				// Subtitleの解放
-				object value = node._Value.second;
-				IDisposable subtitle = value as IDisposable;
+				IDisposable subtitle = node._Value.second as IDisposable;
 				if (subtitle != null) {
 					subtitle.Dispose();
 				}
@@ -257,7 +255,7 @@ namespace STPlayer {
 				try {
 					release();
 				} finally {
-					((IDisposable)m_subtitle).Dispose();
+					m_subtitle.Dispose();
 				}
 			}
 		}

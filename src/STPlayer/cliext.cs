@@ -1,5 +1,4 @@
 using System.Runtime.CompilerServices;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using STPlayer;
 
@@ -53,7 +52,6 @@ namespace cliext.impl
         {
     
         }
-        [return: MarshalAs(UnmanagedType.U1)]
         internal bool _Value_compare(GenericPair<uint, STPlayer.Subtitle_t> _Left, GenericPair<uint, STPlayer.Subtitle_t> _Right)
             {
 		return (comp(_Left.first, _Right.first));

@@ -53,14 +53,14 @@ namespace cliext {
 
 		public bool equal_to(ref SubtitleTreeIterator _Right) {
 			if (container() != null && container() == _Right.container()) {
-				return (object)_Mynode == (object)_Right._Mynode;
+				return _Mynode == _Right._Mynode;
 			}
 			throw new ArgumentException();
 		}
 
 		public bool equal_to(IInputIterator<GenericPair<uint, Subtitle_t>> _Right) {
 			if (container() != null && container() == _Right.container()) {
-				return 0 == _Right.get_bias() && (object)_Mynode == _Right.get_node();
+				return 0 == _Right.get_bias() && _Mynode == _Right.get_node();
 			}
 			throw new ArgumentException();
 		}
