@@ -143,14 +143,14 @@ namespace STPlayer {
 							// 不正な形式で終了
 							throw new Exception("error");
 						}
-						string[] tmp = strLine.Split(separator, StringSplitOptions.RemoveEmptyEntries);
-						if (tmp.Length != 2) {
+						string[] times = strLine.Split(separator, StringSplitOptions.RemoveEmptyEntries);
+						if (times.Length != 2) {
 							// 不正な形式で終了
 							throw new Exception("error");
 						}
 
-						string starttime_string = tmp[0].Trim().Replace(',', '.');
-						string endtime_string = tmp[1].Trim().Replace(',', '.');
+						string starttime_string = times[0].Trim().Replace(',', '.');
+						string endtime_string = times[1].Trim().Replace(',', '.');
 
 						// 字幕文字列格納
 						string infoString = null;
